@@ -8,7 +8,8 @@ public class RotationTests
     [Fact]
     public void TargetsTurnThroughThePlayerLoop()
     {
-        PlayerLoop.objects.Clear();
+        PlayerLoop.loader = scene => { };
+        Application.LoadLevel(0);
         Time.timeScale = 1;
         var perStep = new GameObject("perStep").AddComponent<roationscript>();
         var perFrame = new GameObject("perFrame").AddComponent<RotaionScript3>();

@@ -42,9 +42,7 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
     }
 
-    /// <summary>
-    /// Prints each Java object made and each call on it; a static field reads as its own name.
-    /// </summary>
+    // Prints each Java object made and each call on it; a static field reads as its own name.
     public class AndroidJavaObject
     {
         readonly string className;
@@ -97,9 +95,6 @@ namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        /// <summary>
-        /// An ad is always ready.
-        /// </summary>
         public static bool isReady() => true;
 
         public static void Show() => PlayerLoop.Print("ad shown");

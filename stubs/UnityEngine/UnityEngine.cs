@@ -14,9 +14,7 @@ public class Object
 
     public static void Destroy(GameObject obj) => PlayerLoop.objects.Remove(obj);
 
-    /// <summary>
-    /// A new scene object holding copies of the original's components and their field values.
-    /// </summary>
+    // A new scene object holding copies of the original's components and their field values.
     public static GameObject Instantiate(GameObject original)
     {
         var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
@@ -24,10 +22,6 @@ public class Object
         {
             var clone = (Component)component.MemberwiseClone();
             clone.gameObject = copy;
-            if (clone is MonoBehaviour script)
-            {
-                script.started = false;
-            }
             copy.components.Add(clone);
         }
         return copy;
@@ -39,7 +33,7 @@ public class Object
 
 public class GameObject : Object
 {
-    internal readonly List<Component> components = new List<Component>();
+    internal readonly List<Component> components = new();
     public string tag = "Untagged";
     public bool activeSelf { get; private set; } = true;
     public Transform transform => (Transform)components[0];
@@ -64,12 +58,10 @@ public class GameObject : Object
 
     public static GameObject Find(string name) => PlayerLoop.objects.FirstOrDefault(o => o.activeSelf && o.name == name);
 
-    /// <summary>
-    /// Calls the method of that name, public or private, on each script of this object.
-    /// </summary>
+    // Calls the method of that name, public or private, on each script of this object.
     public void SendMessage(string methodName, object value = null)
     {
-        foreach (var script in components.OfType<MonoBehaviour>().ToList())
+        foreach (var script in components.OfType<MonoBehaviour>())
         {
             script.Call(methodName, value);
         }
@@ -87,7 +79,7 @@ public class Component : Object
 
 public class Transform : Component
 {
-    readonly List<Transform> children = new List<Transform>();
+    readonly List<Transform> children = new();
     public Transform parent { get; private set; }
     public Vector3 eulerAngles;
 
@@ -105,14 +97,9 @@ public class MonoBehaviour : Component
 {
     internal bool started;
 
-    /// <summary>
-    /// Calls the method by name after that many seconds of game time.
-    /// </summary>
     public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add((this, methodName, PlayerLoop.time + time));
 
-    /// <summary>
-    /// Runs the routine to its first yield, then one step a frame.
-    /// </summary>
+    // Runs the routine to its first yield, then one step a frame.
     public void StartCoroutine(IEnumerator routine)
     {
         if (routine.MoveNext())
@@ -128,27 +115,23 @@ public class MonoBehaviour : Component
     }
 }
 
-/// <summary>
-/// The stand-in's own part, which the start drives: the scene's objects, the loader that builds
-/// a scene, what the engine printed, and Frame, one pass of the player loop.
-/// </summary>
+// The stand-in's own part, which the start drives: the scene's objects, the loader that builds a
+// scene, what the engine printed, and Frame, one pass of the player loop.
 public static class PlayerLoop
 {
     public const float fixedDeltaTime = 0.02f;
-    public static readonly List<GameObject> objects = new List<GameObject>();
-    public static readonly List<string> printed = new List<string>();
+    public static readonly List<GameObject> objects = new();
+    public static readonly List<string> printed = new();
     public static Action<int> loader;
-    internal static readonly List<(MonoBehaviour script, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
-    internal static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
+    internal static readonly List<(MonoBehaviour script, string method, double due)> invokes = new();
+    internal static readonly List<IEnumerator> coroutines = new();
     internal static double time;
     static double fixedTime;
 
     internal static void Print(object message) => printed.Add(message.ToString());
 
-    /// <summary>
-    /// Runs one frame of that many seconds: Start on new scripts, FixedUpdate once per
-    /// fixedDeltaTime of scaled time, Update, the Invokes that are due, a step of each coroutine.
-    /// </summary>
+    // Runs one frame of that many seconds: Start on new scripts, FixedUpdate once per
+    // fixedDeltaTime of scaled time, Update, the Invokes that are due, a step of each coroutine.
     public static void Frame(float seconds)
     {
         var scripts = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
@@ -190,9 +173,7 @@ public static class Application
     public static readonly RuntimePlatform platform = RuntimePlatform.Android;
     public const string bundleIdentifier = "com.example.knifegame";
 
-    /// <summary>
-    /// Clears the scene with its pending Invokes and coroutines, then builds scene index.
-    /// </summary>
+    // Clears the scene with its pending Invokes and coroutines, then builds scene index.
     public static void LoadLevel(int index)
     {
         PlayerLoop.objects.Clear();
@@ -209,7 +190,7 @@ public static class Application
 
 public static class PlayerPrefs
 {
-    static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+    static readonly Dictionary<string, int> ints = new();
 
     public static int GetInt(string key, int defaultValue = 0) => ints.GetValueOrDefault(key, defaultValue);
 
@@ -245,9 +226,7 @@ public enum KeyCode { None, Escape }
 
 public static class Input
 {
-    /// <summary>
-    /// The key let go of this frame; the start sets it and the player loop clears it.
-    /// </summary>
+    // The key let go of this frame; the start sets it and the player loop clears it.
     public static KeyCode released;
 
     public static bool GetKeyUp(KeyCode key) => key == released;
