@@ -8,8 +8,7 @@ public class CollisionScritp : MonoBehaviour
     /// </summary>
     public static bool isCollide = false;
     /// <summary>
-    /// Static counter; it restarts from 0 when the app restarts, so each pickup writes this count
-    /// over the saved "Coins" instead of adding to it.
+    /// Static counters of this run's pickups; each pickup adds one to the saved "Coins".
     /// </summary>
     public static int coins, totalCoins;
     // Use this for initialization
@@ -31,7 +30,7 @@ public class CollisionScritp : MonoBehaviour
             Destroy(col.gameObject);
             coins++;
             totalCoins = coins;
-            PlayerPrefs.SetInt("Coins", totalCoins);
+            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins") + 1);
         }
 
         // Once any knife has hit a hurdle or knife, later knives no longer stick to the target.

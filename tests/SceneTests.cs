@@ -209,4 +209,15 @@ public class SceneTests
         Throw();
         Assert.Equal("knife2", Knife.GetComponent<SpriteRenderer>().sprite.name);
     }
+
+    [Fact]
+    public void ADiamondAddsOneToTheSavedCoins()
+    {
+        PlayerPrefs.SetInt("Coins", 40);
+        Open(1);
+        Throw();
+        Scenes.Hit("DiaMond");
+        Assert.Equal(41, PlayerPrefs.GetInt("Coins"));
+        Assert.DoesNotContain(PlayerLoop.objects, o => o.tag == "DiaMond");
+    }
 }
