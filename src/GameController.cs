@@ -55,6 +55,11 @@ public class GameController : MonoBehaviour
 
     public void LevelSuccess()
     {
+        // A last knife that hit a hurdle or a knife ends the game instead.
+        if (CollisionScritp.isCollide)
+        {
+            return;
+        }
         int unLock = PlayerPrefs.GetInt("Unlock");
         // Only raises the saved level, so replaying an earlier level never lowers it. Finishing
         // scene 2 saves 3.

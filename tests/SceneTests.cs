@@ -171,10 +171,12 @@ public class SceneTests
         Assert.Null(Knife.transform.parent);
 
         Game.Retry();
-        Throw(2);
+        Throw(10);
         Scenes.Hit("Knife");
         Frame(1);
         Assert.True(Game.DiePanel.activeSelf);
+        Assert.False(Game.SuccessPanel.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Unlock"));
     }
 
     [Fact]
