@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's components, its Android bridge, its UI and its ad service: each
-// keeps or prints what the scripts ask of it, so the start can show it. No physics, sound or network.
+// keeps or prints what the scripts ask of it, so the start can show it. No physics, sound or network:
+// audio and particles do nothing.
 namespace UnityEngine
 {
     public class Rigidbody2D : Component
@@ -28,18 +29,20 @@ namespace UnityEngine
 
     public class AudioSource : Component
     {
-        public bool isPlaying;
+        public void Play()
+        {
+        }
 
-        public void Play() => isPlaying = true;
-
-        public void Pause() => isPlaying = false;
+        public void Pause()
+        {
+        }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-
-        public void Play() => isPlaying = true;
+        public void Play()
+        {
+        }
     }
 
     // Prints each Java object made and each call on it; a static field reads as its own name.
